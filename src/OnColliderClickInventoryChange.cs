@@ -36,17 +36,17 @@ public class OnColliderClickInventoryChange : MonoBehaviour, IPointerDownHandler
         }
         else
         {
-            // With the pick animation skipped, the inventory and checkpoint change only if a
-            // checkpoint component exists.
+            // With the pick animation skipped, the inventory changes at once, and the checkpoint
+            // too where a checkpoint component exists.
+            InventoryChangeObject[] changes = GetComponents<InventoryChangeObject>();
+
+            foreach (InventoryChangeObject change in changes)
+            {
+                change.ChangeInventory();
+            }
+
             if (GetComponent<OnColliderClickCheckpointChange>() != null)
             {
-                InventoryChangeObject[] changes = GetComponents<InventoryChangeObject>();
-
-                foreach (InventoryChangeObject change in changes)
-                {
-                    change.ChangeInventory();
-                }
-
                 GetComponent<OnColliderClickCheckpointChange>().ChangeCheckpoint();
             }
         }

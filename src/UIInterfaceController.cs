@@ -13,7 +13,7 @@ public class UIInterfaceController : MonoBehaviour
     [SerializeField] private GameObject inventory;
 
     private Vector3 inventoryStartPos;
-    private Vector3 inventoryHidePos;
+    [SerializeField] private Vector3 inventoryHidePos;
 
     private void Awake()
     {
@@ -53,8 +53,6 @@ public class UIInterfaceController : MonoBehaviour
 
     public void MoveInventoryUp()
     {
-        // inventoryHidePos is never assigned here, so it stays at Vector3.zero and this moves the
-        // panel to the world origin.
         inventory.transform.position = inventoryHidePos;
     }
     public void MoveInventoryDefault()

@@ -42,9 +42,12 @@ namespace Custom
             return objectsInScene;
         }
 
+        /// <summary>
+        /// The components of that type on the prefabs that Resources holds.
+        /// </summary>
         public static List<T> GetAllPrefabsWithType<T>() where T : MonoBehaviour
         {
-            return null;
+            return new List<T>(Resources.LoadAll<T>(""));
         }
 
         /// <summary>
