@@ -52,11 +52,12 @@ public abstract class World
     }
 
     /// <summary>
-    /// The inventory interface: UIInventory tagged "Inventory" with the slots in the closed panel
-    /// of an InventoryAnimationController.
+    /// A camera and the inventory interface: UIInventory tagged "Inventory" with the slots in the
+    /// closed panel of an InventoryAnimationController.
     /// </summary>
     protected static UIInventory Inventory(int slotCount)
     {
+        new GameObject("Camera").AddComponent<Camera>();
         GameObject panel = new GameObject("Panel");
         panel.SetActive(false);
         List<UIItem> slots = new List<UIItem>();
@@ -99,6 +100,21 @@ public abstract class World
         {
             handler.OnPointerDown(new PointerEventData());
         }
+    }
+
+    /// <summary>
+    /// Drags the slot to the point and lets it go there, over dropOn where it is given.
+    /// </summary>
+    protected static void Drag(UIItem slot, Vector3 to, GameObject dropOn)
+    {
+        PointerEventData data = new PointerEventData { pointerDrag = slot.gameObject };
+        UIDragableElement drag = slot.GetComponent<UIDragableElement>();
+        drag.OnBeginDrag(data);
+        Input.mousePosition = to;
+        drag.OnDrag(data);
+        Assert.Equal(to, slot.transform.position);
+        dropOn?.GetComponent<UIItemOnDropReactionWithUIItem>().OnDrop(data);
+        drag.OnEndDrag(data);
     }
 
     protected static void Steps(int count, float deltaTime = 0.25f)
