@@ -148,9 +148,9 @@ namespace UnityEngine
             return c;
         }
 
-        private static IEnumerable<FieldInfo> SerializedFields(Type type)
+        internal static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
-            for (Type t = type; t != typeof(Component); t = t.BaseType)
+            for (Type t = type; t != typeof(Component) && t != null; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(AllInstance | BindingFlags.DeclaredOnly))
                 {
@@ -231,16 +231,9 @@ namespace UnityEngine
     {
         public static void Set(Object target, string field, object value)
         {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null)
-                {
-                    f.SetValue(target, value);
-                    return;
-                }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
+            FieldInfo f = Engine.SerializedFields(target.GetType()).FirstOrDefault(s => s.Name == field);
+            if (f == null) throw new MissingFieldException(target.GetType().Name, field);
+            f.SetValue(target, value);
         }
     }
 
