@@ -45,7 +45,7 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.stopped || c.owner == null);
             foreach (var entry in destroys.ToList())
             {
-                if (Time.time >= entry.time - 1e-4f)
+                if (Reached(entry.time))
                 {
                     destroys.Remove(entry);
                     Destroy(entry.target);
@@ -73,6 +73,18 @@ namespace UnityEngine
             Time.time = Time.deltaTime = 0;
             frame = 0;
             Input.mousePosition = Vector3.zero;
+        }
+
+        // Time sums float steps, so a due time is reached within a small tolerance.
+        internal static bool Reached(float time)
+        {
+            return Time.time >= time - 1e-4f;
+        }
+
+        // The object itself, or the object a component is on.
+        internal static GameObject ObjectOf(Object obj)
+        {
+            return obj as GameObject ?? (obj as Component)?.gameObject;
         }
 
         internal static IEnumerable<GameObject> Tree(GameObject root)
@@ -167,7 +179,7 @@ namespace UnityEngine
         internal static T Clone<T>(T original, Transform parent, Vector3? position) where T : Object
         {
             if (original == null) return null;
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            GameObject source = ObjectOf(original);
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             List<GameObject> sources = Tree(source).ToList();
             foreach (GameObject g in sources)
@@ -252,7 +264,7 @@ namespace UnityEngine
             {
                 if (stopped || owner == null || frame >= Engine.frame) return false;
                 AsyncOperation operation = routine.Current as AsyncOperation;
-                return Time.time >= resumeAt - 1e-4f && (operation == null || operation.isDone);
+                return Engine.Reached(resumeAt) && (operation == null || operation.isDone);
             }
         }
 
@@ -304,7 +316,7 @@ namespace UnityEngine
         /// </summary>
         public static void Add(string path, Object asset)
         {
-            GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
+            GameObject go = Engine.ObjectOf(asset);
             if (go != null) go.sceneName = null;
             assets[path] = asset;
         }
@@ -312,7 +324,7 @@ namespace UnityEngine
         public static Object Load(string path, Type systemType)
         {
             assets.TryGetValue(path, out Object asset);
-            GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
+            GameObject go = Engine.ObjectOf(asset);
             if (go != null && typeof(Component).IsAssignableFrom(systemType)) return go.components.FirstOrDefault(systemType.IsInstanceOfType);
             return systemType.IsInstanceOfType(asset) ? asset : null;
         }

@@ -33,8 +33,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? ((Component)target).gameObject;
-            go.Root.sceneName = "DontDestroyOnLoad";
+            Engine.ObjectOf(target).Root.sceneName = "DontDestroyOnLoad";
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -86,10 +85,7 @@ namespace UnityEngine
         {
             List<Component> added = new List<Component>();
             T result = (T)Engine.Attach(this, typeof(T), added);
-            foreach (Component c in added)
-            {
-                if (activeInHierarchy) Engine.Enable(c);
-            }
+            added.ForEach(Engine.Enable);
             return result;
         }
 
