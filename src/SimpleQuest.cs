@@ -100,9 +100,10 @@ public class SimpleQuest : MonoBehaviour
         Inventory = GetComponentInChildren<InventoryManager>();
         if(Inventory == null)
         {
-            // Clones the prefab under this object; if the load fails or the prefab lacks
-            // InventoryManager, the cast yields null and the fallback below runs.
-            Inventory = Instantiate(Resources.Load(inventoryConfigPrefabPath, typeof(InventoryManager)), this.transform) as InventoryManager;
+            // Clones the prefab under this object; if the load finds no prefab with an
+            // InventoryManager, nothing is cloned and the fallback below runs.
+            Object prefab = Resources.Load(inventoryConfigPrefabPath, typeof(InventoryManager));
+            Inventory = prefab != null ? Instantiate(prefab, this.transform) as InventoryManager : null;
             if(Inventory == null)
             {
                 Debug.LogWarning("InventoryManager was not preconfigure");

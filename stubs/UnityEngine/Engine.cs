@@ -178,7 +178,7 @@ namespace UnityEngine
         /// </summary>
         internal static T Clone<T>(T original, Transform parent, Vector3? position) where T : Object
         {
-            if (original == null) return null;
+            if (original == null) throw new ArgumentException("The object to instantiate is null.");
             GameObject source = ObjectOf(original);
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             List<GameObject> sources = Tree(source).ToList();
