@@ -35,7 +35,7 @@ public class AfterAutoAnimationSoundPlay : MonoBehaviour
         // An empty list creates no sound object at all.
         if (sounds.Count != 0)
         {
-            GameObject go = Instantiate(new GameObject());
+            GameObject go = new GameObject();
             go.AddComponent<SoundProcess>();
             go.GetComponent<SoundProcess>().source = go.AddComponent<AudioSource>();
             go.GetComponent<SoundProcess>().clipList = sounds;

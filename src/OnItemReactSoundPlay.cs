@@ -20,7 +20,7 @@ public class OnItemReactSoundPlay : MonoBehaviour
     {
         if (sounds.Count != 0)
         {
-            GameObject go = Instantiate(new GameObject());
+            GameObject go = new GameObject();
             go.AddComponent<SoundProcess>();
             go.GetComponent<SoundProcess>().source = go.AddComponent<AudioSource>();
             go.GetComponent<SoundProcess>().clipList = sounds;

@@ -15,7 +15,7 @@ public class UIItemOnDropReactionWithUIItem : MonoBehaviour, IDropHandler
 	{
 		var drag = eventData.pointerDrag;
 
-		if (drag == null) {
+		if (drag == null || item.item == null) {
 			return;
 		}
 
