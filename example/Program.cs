@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -109,23 +108,6 @@ public static class Program
         for (int i = 0; i < count; i++) Engine.Step(0.25f);
     }
 
-    private static void Click(GameObject target)
-    {
-        foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>()) handler.OnPointerDown(new PointerEventData());
-    }
-
-    // Drags the slot to the point and lets it go there, over dropOn where it is given.
-    private static void Drag(UIItem slot, Vector3 to, GameObject dropOn)
-    {
-        PointerEventData data = new PointerEventData { pointerDrag = slot.gameObject };
-        UIDragableElement drag = slot.GetComponent<UIDragableElement>();
-        drag.OnBeginDrag(data);
-        Input.mousePosition = to;
-        drag.OnDrag(data);
-        foreach (IDropHandler handler in dropOn?.GetComponents<IDropHandler>() ?? new IDropHandler[0]) handler.OnDrop(data);
-        drag.OnEndDrag(data);
-    }
-
     private static UIItem SlotOf(string key) { return slots.First(s => s.gameObject.activeSelf && s.item.Key == key); }
 
     private static void Show(string step)
@@ -157,18 +139,18 @@ public static class Program
         Steps(2);
         Show("the room is loaded");
 
-        pickups.ForEach(Click);
+        pickups.ForEach(Engine.Click);
         Steps(1);
         Console.WriteLine("   the rope flies to " + pickups[0].transform.position);
         Steps(3);
         Show("the rope, the hook and the key are picked up");
 
         InventoryAnimationController.Instance.OpenInventory();
-        Drag(SlotOf("rope"), SlotOf("hook").transform.position, SlotOf("hook").gameObject);
+        Engine.Drop(Engine.DragTo(SlotOf("rope").gameObject, SlotOf("hook").transform.position), SlotOf("hook").gameObject);
         Steps(1);
         Show("the rope's slot is dropped on the hook's: they combine");
 
-        Drag(SlotOf("key"), door.transform.position, null);
+        Engine.Drop(Engine.DragTo(SlotOf("key").gameObject, door.transform.position), null);
         Steps(1);
         Show("the key's slot is dragged onto the door");
 
@@ -177,7 +159,7 @@ public static class Program
         Steps(12);
         Show("three seconds later");
 
-        Click(door);
+        Engine.Click(door);
         Steps(2);
         Show("the door is clicked: the screen fades");
         Steps(3);

@@ -16,7 +16,7 @@ public class InventoryTests : World
         OnColliderClickInventoryChange rope = Pickup("rope");
         Steps(1);
 
-        Assert.Contains("[sound] pickup", Output(() => Click(rope.gameObject)));
+        Assert.Contains("[sound] pickup", Output(() => Engine.Click(rope.gameObject)));
         Assert.Equal(new[] { "Sound", "PickEffect" }, Utils.GetAllObjectsInScene<DestroyAfterTime>().Select(d => d.name));
         Assert.False(Items.PlayerHasItem("rope"));
         Steps(1);
@@ -41,7 +41,7 @@ public class InventoryTests : World
         rope.ignoreItemPickAnimation = true;
         Steps(1);
 
-        Click(rope.gameObject);
+        Engine.Click(rope.gameObject);
         Assert.True(Items.PlayerHasItem("rope"));
         Assert.Equal(Vector3.zero, rope.transform.position);
     }

@@ -42,8 +42,8 @@ public class ObjectTests : World
     public void AClickSoundPlaysOnceWhereSetAndItsObjectGoesAfterTheClip()
     {
         OnClickSoundPlay bell = Make<OnClickSoundPlay>("Bell", "sound", Clip("ding", 0.5f), "playOnce", true);
-        Assert.Contains("[sound] ding", Output(() => Click(bell.gameObject)));
-        Assert.Equal("", Output(() => Click(bell.gameObject)));
+        Assert.Contains("[sound] ding", Output(() => Engine.Click(bell.gameObject)));
+        Assert.Equal("", Output(() => Engine.Click(bell.gameObject)));
         Steps(1);
         Assert.Single(Utils.GetAllObjectsInScene<DestroyAfterTime>());
         Steps(1);
@@ -71,7 +71,7 @@ public class ObjectTests : World
         OnClickSetActiveObjects click = Make<OnClickSetActiveObjects>("Switch", "onClickActivateObjects", new[] { a }.ToList(),
             "onClickDisactivateObjects", new[] { a, b }.ToList());
         a.SetActive(false);
-        Click(click.gameObject);
+        Engine.Click(click.gameObject);
         Assert.False(a.activeSelf || b.activeSelf);
 
         OnEnableDisableSetActiveObjects mirror = Make<OnEnableDisableSetActiveObjects>("Mirror", "onEnableActivateObjects", new[] { a, null }.ToList(),

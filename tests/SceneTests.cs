@@ -26,9 +26,9 @@ public class SceneTests : World
         door.gameObject.AddComponent<OnItemReactSoundPlay>().sounds.Add(Clip("creak", 0.5f));
         Steps(1);
 
-        Click(lever.gameObject);
+        Engine.Click(lever.gameObject);
         Assert.True(Checkpoints.GetCheckpoint("lever"));
-        Click(key.gameObject);
+        Engine.Click(key.gameObject);
         Assert.False(Checkpoints.GetCheckpoint("found_key"));
         Steps(2);
         Assert.True(Checkpoints.GetCheckpoint("found_key"));
@@ -50,8 +50,8 @@ public class SceneTests : World
         door.gameObject.AddComponent<OnColliderClickLoadScene>();
         Steps(1);
 
-        Click(door.gameObject);
-        Assert.Contains("Already loading...", Output(() => Click(door.gameObject)));
+        Engine.Click(door.gameObject);
+        Assert.Contains("Already loading...", Output(() => Engine.Click(door.gameObject)));
         Steps(1);
         Assert.Equal(0.5f, fade.alpha);
         Steps(1);

@@ -92,29 +92,13 @@ public abstract class World
     }
 
     /// <summary>
-    /// A click, sent to every pointer-down handler of the object as the event system does.
-    /// </summary>
-    protected static void Click(GameObject target)
-    {
-        foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>())
-        {
-            handler.OnPointerDown(new PointerEventData());
-        }
-    }
-
-    /// <summary>
     /// Drags the slot to the point and lets it go there, over dropOn where it is given.
     /// </summary>
     protected static void Drag(UIItem slot, Vector3 to, GameObject dropOn)
     {
-        PointerEventData data = new PointerEventData { pointerDrag = slot.gameObject };
-        UIDragableElement drag = slot.GetComponent<UIDragableElement>();
-        drag.OnBeginDrag(data);
-        Input.mousePosition = to;
-        drag.OnDrag(data);
+        PointerEventData data = Engine.DragTo(slot.gameObject, to);
         Assert.Equal(to, slot.transform.position);
-        dropOn?.GetComponent<UIItemOnDropReactionWithUIItem>().OnDrop(data);
-        drag.OnEndDrag(data);
+        Engine.Drop(data, dropOn);
     }
 
     protected static void Steps(int count, float deltaTime = 0.25f)

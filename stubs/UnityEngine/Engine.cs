@@ -6,6 +6,7 @@ using System.Collections;
 using System.Linq;
 using System.Reflection;
 using System.Collections.Generic;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -51,6 +52,35 @@ namespace UnityEngine
                     Destroy(entry.target);
                 }
             }
+        }
+
+        /// <summary>
+        /// A click, sent to every pointer-down handler of the object as the event system does.
+        /// </summary>
+        public static void Click(GameObject target)
+        {
+            foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>()) handler.OnPointerDown(new PointerEventData());
+        }
+
+        /// <summary>
+        /// Begins a drag of the object and moves the pointer to the point; Drop lets it go.
+        /// </summary>
+        public static PointerEventData DragTo(GameObject dragged, Vector3 to)
+        {
+            PointerEventData data = new PointerEventData { pointerDrag = dragged };
+            foreach (IBeginDragHandler handler in dragged.GetComponents<IBeginDragHandler>()) handler.OnBeginDrag(data);
+            Input.mousePosition = to;
+            foreach (IDragHandler handler in dragged.GetComponents<IDragHandler>()) handler.OnDrag(data);
+            return data;
+        }
+
+        /// <summary>
+        /// Lets the drag go, over dropOn where it is given.
+        /// </summary>
+        public static void Drop(PointerEventData data, GameObject dropOn)
+        {
+            foreach (IDropHandler handler in dropOn?.GetComponents<IDropHandler>() ?? new IDropHandler[0]) handler.OnDrop(data);
+            foreach (IEndDragHandler handler in data.pointerDrag.GetComponents<IEndDragHandler>()) handler.OnEndDrag(data);
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 // Stand-in for the game engine's UI, events and event system types, not the engine itself: data and
-// plain calls only; the example and the tests call the handlers as the event system would. See README.md.
+// plain calls only; Engine.Click, DragTo and Drop call the handlers as the event system would. See README.md.
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine.Events;
