@@ -30,7 +30,7 @@ public class UIDialog : MonoBehaviour
         // still reaches it later.
         SimpleQuest.Instance.Dialogs.OnSpeech += ShowMessage;
         hideButton.onClick.RemoveAllListeners();
-        hideButton.onClick.AddListener(OnCLoseButton);
+        hideButton.onClick.AddListener(OnCloseButton);
         Hide();
     }
 
@@ -69,7 +69,7 @@ public class UIDialog : MonoBehaviour
         showCoroutine = null;
     }
 
-    private void OnCLoseButton()
+    private void OnCloseButton()
     {
         if (allowCloseByClick) Hide();
     }
