@@ -17,7 +17,7 @@ public class OnColliderClickInventoryChange : MonoBehaviour, IPointerDownHandler
     private void Start()
     {
         // Needs an object tagged Inventory in the scene at Start, or clicks fail later.
-        inventory = GameObject.FindGameObjectWithTag("Inventory").gameObject;
+        inventory = GameObject.FindGameObjectWithTag("Inventory");
     }
 
     public void OnPointerDown(PointerEventData eventData)
